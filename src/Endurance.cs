@@ -1,0 +1,9 @@
+public class Endurance : Ability
+{
+	public float Value = 100;
+
+	public void Change(float delta)
+	{
+		Value += delta;
+	}
+}

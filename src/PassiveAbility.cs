@@ -1,0 +1,8 @@
+public class PassiveAbility : Ability
+{
+	public override void AbilityAwake()
+	{
+		base.AbilityAwake();
+		AddActivator(this);
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PathFindAbility : PassiveAbility
+{
+	public Transform target;
+	public bool needToLookAtTarget;
+
+	protected override void Update()
+	{
+		base.Update();
+		if(needToLookAtTarget && target != null)
+			transform.LookAt(target);
+	}
+}

@@ -1,0 +1,4 @@
+public static class ValueKeeper
+{
+    public static int baseReward = 100;
+}
