@@ -3,9 +3,7 @@ using System.Collections.Generic;
 
 public class Ability : MonoBehaviour
 {
-	[HideInInspector]
 	public Animal animal;
-	[HideInInspector]
 	public bool playerAbility;
 	public bool inMenu;
 	public int level;

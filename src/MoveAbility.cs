@@ -8,7 +8,6 @@ public class MoveAbility : PassiveAbility
 
 	protected override void Update()
 	{
-		base.Update();
 		if(delay > 0)
 		{
 			delay -= Time.deltaTime;

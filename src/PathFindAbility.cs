@@ -7,7 +7,6 @@ public class PathFindAbility : PassiveAbility
 
 	protected override void Update()
 	{
-		base.Update();
 		if(needToLookAtTarget && target != null)
 			transform.LookAt(target);
 	}

@@ -1,5 +1,4 @@
-// Stand-in for the Heyzap ad SDK (not the SDK): an ad is made available by Fetch, and Show plays it
-// at once, telling the listener "show" then "hide", and uses it up.
+// Stand-in for the Heyzap ad SDK: Fetch makes an ad available; Show plays it at once and uses it up.
 namespace Heyzap
 {
     public static class HZIncentivizedAd

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (not the engine): only the members this project calls, and a frame
-// loop, Engine.Frame, that plays Unity's part: Awake, Start, Update, coroutines and OnDestroy.
+// Stand-in for the Unity engine: the members the project calls, and Engine.Frame, which plays a frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,15 +27,13 @@ namespace UnityEngine
                 Send(c, "Update");
             foreach (var c in live.Where(c => c.gameObject.activeSelf))
                 c.Step();
-            foreach (var d in doomed.Where(d => d.time <= Time.time).ToList())
+            foreach (var d in doomed.Where(d => d.time <= Time.time && !d.obj.destroyed).ToList())
             {
-                doomed.Remove(d);
-                if (d.obj.destroyed)
-                    continue;
                 d.obj.components.ForEach(c => Send(c, "OnDestroy"));
                 d.obj.destroyed = true;
                 objects.Remove(d.obj);
             }
+            doomed.RemoveAll(d => d.obj.destroyed);
         }
 
         public static void Reset()
@@ -45,7 +42,6 @@ namespace UnityEngine
             objects.Clear();
             doomed.Clear();
             PlayerPrefs.ints.Clear();
-            Time.timeScale = 1;
         }
 
         internal static void Send(object target, string name, params object[] args)
@@ -71,12 +67,7 @@ namespace UnityEngine
 
         public static void Destroy(GameObject obj, float t = 0) => Engine.doomed.Add((obj, Time.time + t));
 
-        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
-        {
-            var copy = new GameObject(original.name);
-            copy.transform.position = position;
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => new GameObject(original.name) { transform = { position = position } };
 
         public static T[] FindObjectsOfType<T>() => Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToArray();
 
@@ -87,7 +78,7 @@ namespace UnityEngine
     {
         internal List<Component> components = new List<Component>();
         public Transform transform;
-        public bool activeSelf { get; private set; } = true;
+        public bool activeSelf = true;
         public bool activeInHierarchy => activeSelf;
 
         public GameObject(string name)
@@ -109,8 +100,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-
         public void SendMessage(string methodName, object value) => components.ToList().ForEach(c => Engine.Send(c, methodName, value));
     }
 
@@ -119,7 +108,7 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+        public T[] GetComponents<T>() => gameObject.components.OfType<T>().ToArray();
     }
 
     public class Behaviour : Component
@@ -154,7 +143,7 @@ namespace UnityEngine
     {
         public Vector3 position;
         public Vector3 localScale = Vector3.one;
-        public Vector3 forward = new Vector3(0, 0, 1);
+        public Vector3 forward;
 
         public void LookAt(Transform target)
         {
@@ -168,12 +157,7 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
         public static Vector3 one => new Vector3(1, 1, 1);
         public float sqrMagnitude => x * x + y * y + z * z;
@@ -188,32 +172,22 @@ namespace UnityEngine
             var m = d.magnitude;
             return m <= maxDistanceDelta ? target : current + d * (maxDistanceDelta / m);
         }
-
-        public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
     }
 
     public struct Quaternion
     {
-        public static Quaternion identity => new Quaternion();
+        public static Quaternion identity;
     }
 
-    public struct LayerMask
-    {
-    }
+    public struct LayerMask { }
 
-    public class HideInInspector : Attribute
-    {
-    }
+    public class HideInInspector : Attribute { }
+
+    public class Collider : Component { }
 
     public class Animator : Component
     {
-        public void SetTrigger(string name)
-        {
-        }
-    }
-
-    public class Collider : Component
-    {
+        public void SetTrigger(string name) { }
     }
 
     public static class Time
