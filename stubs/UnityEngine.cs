@@ -42,6 +42,7 @@ namespace UnityEngine
             objects.Clear();
             doomed.Clear();
             PlayerPrefs.ints.Clear();
+            Time.timeScale = 1;
         }
 
         internal static void Send(object target, string name, params object[] args)
