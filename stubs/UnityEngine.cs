@@ -17,7 +17,7 @@ namespace UnityEngine
             Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
-            var live = objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var live = Object.FindObjectsOfType<MonoBehaviour>();
             foreach (var c in live.Where(c => c.enabled && !c.started && c.gameObject.activeSelf))
             {
                 c.started = true;
