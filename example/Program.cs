@@ -1,4 +1,4 @@
-// Plays Unity's part for one scene as a scene file, physics and a player would, and prints what happens.
+// Plays a scene as Unity and a player would, printing what happens.
 using System;
 using LANRIDOR;
 using UnityEngine;

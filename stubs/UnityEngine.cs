@@ -198,8 +198,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        private static System.Random random = new System.Random();
-        public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+        public static float Range(float min, float max) => min + (float)System.Random.Shared.NextDouble() * (max - min);
     }
 
     public static class PlayerPrefs
