@@ -86,7 +86,7 @@ public class ChildAbility : PassiveAbility
 
 	public void GrowUp()
 	{
-		parent.RemoveDeactivator(this);
+		peacefulAbility.RemoveDeactivator(this);
 		allyAbility.RemoveDeactivator(this);
 		// Growing up switches this ability off itself, and the mother is destroyed 0.1 seconds
 		// later.

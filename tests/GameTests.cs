@@ -193,7 +193,7 @@ public class GameTests
         var target = grown.GetAbility<PathFindAbility>().target.position;
         Assert.Equal(1, grown.GetAbility<MoveAbility>().speedMultiplyer);
         Assert.Equal(1.75f, grown.transform.localScale.y);
-        Assert.True(grown.GetAbility<AllyAbility>().enabled && mother);
+        Assert.True(grown.GetAbility<AllyAbility>().enabled && grown.GetAbility<PeacefulAbility>().enabled && mother);
         Play(0.1f);
         Assert.False(mother);
         Play(88);
