@@ -73,6 +73,7 @@ public class AgressiveAbility : PassiveAbility
 				pathFinder.target = animal.transform;
 
 				triggerCollider.itemCheckers.Remove(this);
+				otherAnimals.Clear();
 			}
 		}
 		// While enemies remain in the trigger, the animal stands still and attacks on each Act.

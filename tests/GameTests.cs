@@ -94,15 +94,16 @@ public class GameTests
         Assert.Equal(3, wolf.transform.position.x);
         Assert.Empty(wolf.triggerCollider.collidedObjects);
         Assert.Contains("There is no Health on Rock", output.ToString());
-        Send("OnTriggerExit", wolf.triggerCollider, rock);
-        Play(1, 1);
-        Assert.True(wolf.GetAbility<MoveAbility>().enabled);
-        Assert.Equal(0, Prefs("money"));
         player.transform.position = new Vector3(40, 0, 0);
         Play(1, 1);
         Assert.True(wolf.GetAbility<PeacefulAbility>().enabled);
         Assert.Same(wolf.transform, path.target);
         Assert.Empty(wolf.triggerCollider.itemCheckers);
+        Send("OnTriggerExit", wolf.triggerCollider, rock);
+        player.transform.position = new Vector3(15, 0, 0);
+        Play(1, 1);
+        Assert.True(wolf.GetAbility<MoveAbility>().enabled);
+        Assert.Equal(0, Prefs("money"));
     }
 
     [Fact]
