@@ -65,6 +65,8 @@ public class AttackAbility : ActiveAbility
 	public override void Act()
 	{
 		base.Act();
+		if(!CheckEndurance())
+			return;
 
 		// Removals are collected and applied after the loop, because changing collidedObjects
 		// while enumerating it throws.
@@ -136,7 +138,7 @@ public class AttackAbility : ActiveAbility
 		// Movement pauses for the animation; the delay adds up if attacks overlap.
 		moveAbility.delay += animationDuration;
 		if(endurance != null)
-			endurance.Change(-5);
+			endurance.Change(-enduranceCost);
 	}
 
 	public void ShowEnemyHealth(float value)
