@@ -82,6 +82,8 @@ public class ChildAbility : PassiveAbility
 			parent.childsCount--;
 			PlayerPrefs.SetInt("childsCount", parent.childsCount);
 		}
+		if(runTargetTransform != null)
+			Destroy(runTargetTransform.gameObject);
 	}
 
 	public void GrowUp()
