@@ -45,8 +45,7 @@ public class AgressiveAbility : PassiveAbility
 
 		if(!activated)
 		{
-			var diff = animal.transform.position - player.position;
-			var sqrMag = diff.sqrMagnitude;
+			var sqrMag = (animal.transform.position - player.position).sqrMagnitude;
 			if(sqrMag < agressiveRadiusSquared)
 			{
 				activated = true;
