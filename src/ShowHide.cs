@@ -6,8 +6,7 @@ public class ShowHide : MonoBehaviour
     public GameObject[] btns;
     public GameObject policyBtn;
 
-    private bool b;
-    private int i;
+    private bool visible;
 
     /// <summary>
     /// Buttons and the policy button show only while any menu object is active. Null menu entries
@@ -15,20 +14,20 @@ public class ShowHide : MonoBehaviour
     /// </summary>
     void Update()
     {
-        b = false;
+        visible = false;
         foreach (var gb in menu)
         {
             if (gb!=null&&gb.activeSelf)
             {
-                b = true;
+                visible = true;
             }
         }
         
         foreach (var gb in btns)
         {
-            gb.SetActive(b);
+            gb.SetActive(visible);
         }
 
-        policyBtn.SetActive(b);
+        policyBtn.SetActive(visible);
     }
 }
